@@ -47,7 +47,7 @@ namespace  Brilenor.UnityKit.Android
                     config = BrilenorJsonUtils.ToObject<BrilenorTokenConfig>(data);
                     // An empty result from a failed decrypt leaves temp empty, so the file is read
                     // again on the next repaint.
-                    temp = AesUtil.Decrypt(config.token, "YOUR_AES_KEY", "YOUR_AES_IV");
+                    temp = Decrypt(config.token, "YOUR_AES_KEY", "YOUR_AES_IV");
                 }
             }
             // Layout opening, first printing information, beautifying UI effect
@@ -472,7 +472,7 @@ namespace  Brilenor.UnityKit.Android
                 var data = new Dictionary<string, object>();
                 // A failed encryption returns an empty string, and that empty value is still
                 // saved.
-                data.Add("token", AesUtil.Encrypt(token, "YOUR_AES_KEY", "YOUR_AES_IV"));
+                data.Add("token", Encrypt(token, "YOUR_AES_KEY", "YOUR_AES_IV"));
                 sw.WriteLine(BrilenorJsonUtils.ToJson(data));
                 sw.Close();
                 sw.Dispose();

@@ -46,7 +46,7 @@ namespace Brilenor.UnityKit.iOS
                     config = BrilenorJsonUtils.ToObject<BrilenorTokenConfig>(data);
                     // Decrypt returns an empty string when decryption throws, which leaves temp
                     // empty, so the file is read again on the next OnGUI call.
-                    temp = AesUtil.Decrypt(config.token, "YOUR_AES_KEY", "YOUR_AES_IV");
+                    temp = Decrypt(config.token, "YOUR_AES_KEY", "YOUR_AES_IV");
                 }
             }
             // Layout opening, first printing information, beautifying UI effect
@@ -108,7 +108,7 @@ namespace Brilenor.UnityKit.iOS
                 var data = new Dictionary<string, object>();
                 // Encrypt returns an empty string when encryption fails, and that empty value is
                 // still saved under "token".
-                data.Add("token", AesUtil.Encrypt(token, "YOUR_AES_KEY", "YOUR_AES_IV"));
+                data.Add("token", Encrypt(token, "YOUR_AES_KEY", "YOUR_AES_IV"));
                 sw.WriteLine(BrilenorJsonUtils.ToJson(data));
                 sw.Close();
                 sw.Dispose();

@@ -1,0 +1,9 @@
+namespace Brilenor.UnityKit
+{
+    /// <summary>
+    /// The kind of a BrilenorCommand.
+    /// </summary>
+    public enum BrilenorCommandType
+    {
+    }
+}
