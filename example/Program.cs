@@ -1,6 +1,7 @@
 // Does the Unity host's part for the kit, run in the Unity project folder:
 //   Example MENU/PATH [type TEXT | click LABEL]...  opens a window from its menu path, draws it,
 //                                                   then types or clicks, drawing after each
+//   Example player PLATFORM                         starts the player on that platform
 using System;
 using System.Linq;
 using System.Reflection;
@@ -14,6 +15,13 @@ public static class Program
     public static void Main(string[] args)
     {
         var methods = Assembly.Load("BrilenorUnityKit").GetTypes().SelectMany(t => t.GetMethods(AnyMethod)).ToList();
+        if (args[0] == "player")
+        {
+            Application.platform = Enum.Parse<RuntimePlatform>(args[1]);
+            foreach (var method in methods.Where(m => m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>()?.loadType == RuntimeInitializeLoadType.BeforeSceneLoad))
+                method.Invoke(null, null);
+            return;
+        }
         methods.Single(m => m.GetCustomAttribute<MenuItemAttribute>()?.menuItem == args[0]).Invoke(null, null);
         var window = EditorWindow.focusedWindow;
         var onGUI = window.GetType().GetMethod("OnGUI", AnyMethod);
