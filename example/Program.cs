@@ -22,6 +22,7 @@ public static class Program
                 method.Invoke(null, null);
             return;
         }
+        EditorApplication.applicationPath = Environment.GetEnvironmentVariable("UNITY_EDITOR_PATH");
         methods.Single(m => m.GetCustomAttribute<MenuItemAttribute>()?.menuItem == args[0]).Invoke(null, null);
         var window = EditorWindow.focusedWindow;
         var onGUI = window.GetType().GetMethod("OnGUI", AnyMethod);

@@ -117,7 +117,7 @@ namespace UnityEditor
 
     public static class EditorApplication
     {
-        // The editor program; the host sets it.
+        // The editor program; the host sets it (example/ reads UNITY_EDITOR_PATH).
         public static string applicationPath { get; set; }
     }
 

@@ -420,9 +420,9 @@ namespace  Brilenor.UnityKit.Android
                     }
 
                     string propertyBlock = content.Substring(start, end - start).Trim();
-                    // Only the text after the first '{' and before the next '{' is used as the old
-                    // body, so nested braces leave part of the block untouched.
-                    string propertyKeyValues = propertyBlock.Split('{')[1].Trim();
+                    // The old body runs from the first '{' to the next '{' or the block's end, so
+                    // nested braces leave part of the block untouched.
+                    string propertyKeyValues = "{" + propertyBlock.Split('{')[1];
                     if (kvp.Value is Dictionary<string, string>)
                     {
                         Dictionary<string, string> values = (Dictionary<string, string>)kvp.Value;
