@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.RegularExpressions;
 using System.Xml;
 using Brilenor.UnityKit.Android;
 using Xunit;
@@ -12,10 +13,10 @@ public class AndroidCopyTests : Host
 
     public AndroidCopyTests()
     {
-        // A folder made to look like an editor install, with the program at Editor/Unity.
+        // A folder made to look like an editor install, with the program at Editor/Unity. The
+        // project is new: it has no Assets/Plugins/Android yet.
         androidPlayer = Path.Combine(project, "install/Editor/Data/PlaybackEngines/AndroidPlayer");
         Directory.CreateDirectory(androidPlayer + "/Tools/GradleTemplates");
-        Directory.CreateDirectory("Assets/Plugins/Android");
         Environment.SetEnvironmentVariable("UNITY_EDITOR_PATH", Path.Combine(project, "install/Editor/Unity"));
     }
 
@@ -55,6 +56,19 @@ public class AndroidCopyTests : Host
         Assert.Contains("implementation fileTree(dir: 'libs', include:['*.jar'])", gradle);
         Assert.Contains("implementation 'com.android.support:appcompat-v7:28.0.0'", gradle);
         Assert.EndsWith("**DEPS**}", gradle);
+    }
+
+    [Fact]
+    public void AppcompatGoesIntoTheDepsBlockAloneNotBuildscript()
+    {
+        const string buildscript = "buildscript {\n    dependencies {\n        classpath 'com.android.tools.build:gradle:3.4.0'\n**BUILD_SCRIPT_DEPS**}\n}\n";
+        File.WriteAllText(androidPlayer + "/Tools/GradleTemplates/mainTemplate.gradle", buildscript + "dependencies {\n**DEPS**}\n");
+
+        Run("Tools/BrilenorAndroidDevelopment", "click", CopyButton);
+
+        var gradle = File.ReadAllText("Assets/Plugins/Android/mainTemplate.gradle");
+        Assert.StartsWith(buildscript + "dependencies {\n implementation 'com.android.support:appcompat-v7:28.0.0'\n", gradle);
+        Assert.Single(Regex.Matches(gradle, "appcompat-v7"));
     }
 
     [Fact]

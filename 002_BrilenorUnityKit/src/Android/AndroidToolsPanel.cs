@@ -140,6 +140,7 @@ namespace  Brilenor.UnityKit.Android
                     string projectPath = Application.dataPath;
                     string relativePath = Path.Combine(projectPath, "Plugins/Android");
                     string absolutePath = Path.GetFullPath(relativePath);
+                    Directory.CreateDirectory(absolutePath);
                     absolutePath = Path.Combine(absolutePath, "UnityManifest.xml");
                     // 判断文件夹路径是否存在，存在后删除
                     if (File.Exists(absolutePath))
@@ -147,8 +148,6 @@ namespace  Brilenor.UnityKit.Android
                         File.Delete(absolutePath);
                     }
 
-                    // This throws if Assets/Plugins/Android does not exist; the folder is expected
-                    // to be there already.
                     File.Copy(file, absolutePath);
                     break;
                 }
@@ -180,6 +179,7 @@ namespace  Brilenor.UnityKit.Android
                         // Copying over the project file discards earlier edits to
                         // mainTemplate.gradle, so the dependency checks below always run on a
                         // fresh template.
+                        Directory.CreateDirectory("Assets/Plugins/Android");
                         File.Copy(item, "Assets/Plugins/Android/mainTemplate.gradle");
                         // 读取Gradle文件内容
                         string gradleContent = File.ReadAllText("Assets/Plugins/Android/mainTemplate.gradle");
@@ -202,8 +202,9 @@ namespace  Brilenor.UnityKit.Android
 
                             if (!exist)
                             {
-                                // 插入appcompat-v7支持库
-                                string insertAppcompatV7Pattern = @"dependencies\s*{";
+                                // 插入appcompat-v7支持库; only the dependencies block that holds **DEPS**
+                                // gets it, not the buildscript one.
+                                string insertAppcompatV7Pattern = @"dependencies\s*{(?=[^}]*\*\*DEPS\*\*)";
                                 string insertAppcompatV7 = "dependencies {\n implementation 'com.android.support:appcompat-v7:28.0.0'";
 
                                 // 更新Gradle文件内容
@@ -287,6 +288,7 @@ namespace  Brilenor.UnityKit.Android
             string projectPath = Application.dataPath;
             string relativePath = Path.Combine(projectPath, "Plugins/Android");
             string absolutePath = Path.GetFullPath(relativePath);
+            Directory.CreateDirectory(absolutePath);
             absolutePath = Path.Combine(absolutePath, name);
             doc.Save(absolutePath);
         }
