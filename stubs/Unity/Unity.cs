@@ -59,6 +59,14 @@ namespace UnityEngine
         public TextAnchor alignment;
         public GUIStyleState normal = new GUIStyleState();
         public bool richText;
+
+        public GUIStyle() { }
+        public GUIStyle(GUIStyle other)
+        {
+            alignment = other.alignment;
+            normal.textColor = other.normal.textColor;
+            richText = other.richText;
+        }
     }
 
     public class GUISkin

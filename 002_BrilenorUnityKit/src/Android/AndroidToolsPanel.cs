@@ -53,9 +53,9 @@ namespace  Brilenor.UnityKit.Android
             // Layout opening, first printing information, beautifying UI effect
             GUILayout.BeginVertical();
             {
-                // This is the shared skin button style, so these changes apply to every button
-                // drawn with GUI.skin.button.
-                GUIStyle centerButtonStyle = GUI.skin.button;
+                // A copy of the skin's button style, so these changes apply to this window's
+                // buttons only.
+                GUIStyle centerButtonStyle = new GUIStyle(GUI.skin.button);
                 centerButtonStyle.alignment = TextAnchor.MiddleCenter;
                 // Show text in button
                 centerButtonStyle.normal.textColor  = Color.white;
@@ -197,7 +197,7 @@ namespace  Brilenor.UnityKit.Android
                         else
                         {
                             // 判断是否已经存在appcompat-v7支持库
-                            string pattern = @"dependencies\s*{[\s\S]implementation\s+'com\.android\.support:\s*appcompat-v7'[\s\S]}";
+                            string pattern = @"dependencies\s*{[\s\S]*?implementation\s+'com\.android\.support:\s*appcompat-v7[^']*'[\s\S]*?}";
                             bool exist = Regex.IsMatch(gradleContent, pattern);
 
                             if (!exist)
@@ -387,15 +387,15 @@ namespace  Brilenor.UnityKit.Android
                         values.Add(propKey, propValue);
                     }
 
-                    // A block name that appears twice in the file also throws, because Add rejects
-                    // duplicate keys.
-                    properties.Add(key, values);
+                    // A block name that appears again keeps its first block, the one that
+                    // ReplaceProperties rewrites.
+                    properties.TryAdd(key, values);
                 }
             }
 
             /// <summary>
             /// Rewrites each parsed block's body as key: "value" lines. The old body is found by
-            /// text and replaced everywhere it appears in the file.
+            /// text and replaced where it stands in that block.
             /// </summary>
             private string ReplaceProperties(string content)
             {
@@ -436,7 +436,8 @@ namespace  Brilenor.UnityKit.Android
                        
 
                         newPropertyKeyValue += "    }";
-                        content = content.Replace(propertyKeyValues, newPropertyKeyValue);
+                        int bodyStart = content.IndexOf(propertyKeyValues, start);
+                        content = content.Remove(bodyStart, propertyKeyValues.Length).Insert(bodyStart, newPropertyKeyValue);
                     }
 
                    

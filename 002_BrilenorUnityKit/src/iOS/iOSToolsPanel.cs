@@ -52,9 +52,9 @@ namespace Brilenor.UnityKit.iOS
             // Layout opening, first printing information, beautifying UI effect
             GUILayout.BeginVertical();
             {
-                // This is the shared skin style, not a copy, so the alignment, colour and richText
-                // changes also affect every other button drawn with GUI.skin.button.
-                GUIStyle centerButtonStyle = GUI.skin.button;
+                // A copy of the skin's button style, so the alignment, colour and richText changes
+                // affect only this window's buttons.
+                GUIStyle centerButtonStyle = new GUIStyle(GUI.skin.button);
                 centerButtonStyle.alignment = TextAnchor.MiddleCenter;
                 // Show text in button
                 centerButtonStyle.normal.textColor  = Color.white;
