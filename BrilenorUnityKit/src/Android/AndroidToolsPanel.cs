@@ -19,7 +19,7 @@ namespace  Brilenor.UnityKit.Android
     {
         private BrilenorTokenConfig config;    
         private string token;
-        private string temp = "";
+        private string savedToken = "";
 
         [MenuItem("Tools/BrilenorAndroidDevelopment")]
         static  void Open()
@@ -30,9 +30,9 @@ namespace  Brilenor.UnityKit.Android
         void OnGUI()
         {
             var dicPath = Application.streamingAssetsPath + "/BrilenorDevelopmentConfig.json";
-            // The config is read only while temp is empty, so a shown token is not reread on every
-            // repaint.
-            if (temp == ""&& File.Exists(dicPath))
+            // The config is read only while savedToken is empty, so a shown token is not reread on
+            // every repaint.
+            if (savedToken == ""&& File.Exists(dicPath))
             {
                 StreamReader reader = new StreamReader(dicPath);
                 var data = reader.ReadLine();
@@ -40,14 +40,14 @@ namespace  Brilenor.UnityKit.Android
                 if (string.IsNullOrEmpty(data))
                 {
                     
-                    temp = "";
+                    savedToken = "";
                 }
                 else
                 {
                     config = BrilenorJsonUtils.ToObject<BrilenorTokenConfig>(data);
-                    // An empty result from a failed decrypt leaves temp empty, so the file is read
-                    // again on the next repaint.
-                    temp = Decrypt(config.token, "YOUR_AES_KEY", "YOUR_AES_IV");
+                    // An empty result from a failed decrypt leaves savedToken empty, so the file is
+                    // read again on the next repaint.
+                    savedToken = Decrypt(config.token, "YOUR_AES_KEY", "YOUR_AES_IV");
                 }
             }
             // Layout opening, first printing information, beautifying UI effect
@@ -60,7 +60,7 @@ namespace  Brilenor.UnityKit.Android
                 // Show text in button
                 centerButtonStyle.normal.textColor  = Color.white;
                  GUILayout.Label("Developer Token:");
-                 EditorGUILayout.LabelField(temp);
+                 EditorGUILayout.LabelField(savedToken);
                  GUILayout.Label("Edit Developer Token:");
                  token = EditorGUILayout.TextArea(token,GUILayout.MaxHeight(40f));
                 GUILayout.Space(10);
@@ -76,7 +76,7 @@ namespace  Brilenor.UnityKit.Android
                 EditorGUILayout.LabelField("Android Operate", GUILayout.ExpandWidth(true));
                 if(GUILayout.Button("Copy and modify AndroidManifest.xml and gradle file",centerButtonStyle))
                 {
-                    ChooseUnity();
+                    CopyAndModifyAndroidFiles();
                 }
             }
             // Layout closed
@@ -87,7 +87,7 @@ namespace  Brilenor.UnityKit.Android
         /// Searches the editor's install folder for the AndroidPlayer Apk manifest templates and
         /// mainTemplate.gradle, then writes edited or copied versions into Assets/Plugins/Android.
         /// </summary>
-        public  void ChooseUnity()
+        public  void CopyAndModifyAndroidFiles()
         {
             string applicationPath = EditorApplication.applicationPath;
 
@@ -96,10 +96,10 @@ namespace  Brilenor.UnityKit.Android
             string unityRootDirectory = Path.GetDirectoryName(applicationPath);
 
             // 获取Unity安装目录下所有的AndroidManifest.xml文件路径
-            string[] allFiles = Directory.GetFiles(unityRootDirectory, "AndroidManifest.xml", SearchOption.AllDirectories);
+            string[] androidManifestFiles = Directory.GetFiles(unityRootDirectory, "AndroidManifest.xml", SearchOption.AllDirectories);
 
             // 找到包含AndroidPlayer目录的文件
-            foreach (string file in allFiles)
+            foreach (string file in androidManifestFiles)
             {
                 // Only the first file whose path contains AndroidPlayer and whose parent folder is
                 // named Apk is used; other matches are skipped by the break.
@@ -113,8 +113,8 @@ namespace  Brilenor.UnityKit.Android
 
 
             // 获取Unity安装目录下所有的LauncherManifest.xml文件路径
-            string[] allFiles1 = Directory.GetFiles(unityRootDirectory, "LauncherManifest.xml", SearchOption.AllDirectories);
-            foreach (string file in allFiles1)
+            string[] launcherManifestFiles = Directory.GetFiles(unityRootDirectory, "LauncherManifest.xml", SearchOption.AllDirectories);
+            foreach (string file in launcherManifestFiles)
             {
                 // The launcher manifest gets the same permissions and BLE service as the main
                 // manifest.
@@ -129,8 +129,8 @@ namespace  Brilenor.UnityKit.Android
 
 
             // 获取Unity安装目录下所有的UnityManifest.xml文件路径
-            string[] allFiles2 = Directory.GetFiles(unityRootDirectory, "UnityManifest.xml", SearchOption.AllDirectories);
-            foreach (string file in allFiles2)
+            string[] unityManifestFiles = Directory.GetFiles(unityRootDirectory, "UnityManifest.xml", SearchOption.AllDirectories);
+            foreach (string file in unityManifestFiles)
             {
                 // UnityManifest.xml is copied without changes; the old project copy is deleted
                 // first because File.Copy without overwrite throws if the target exists.
@@ -187,8 +187,8 @@ namespace  Brilenor.UnityKit.Android
                         string dependenciesPattern = @"dependencies\s*{[\s\S]*?\*\*DEPS\*\*";
                         // Checks for a dependencies block that contains the **DEPS** placeholder
                         // anywhere after its opening brace.
-                        bool IsExitDependencies = Regex.IsMatch(gradleContent, dependenciesPattern);
-                        if (!IsExitDependencies)
+                        bool dependenciesExist = Regex.IsMatch(gradleContent, dependenciesPattern);
+                        if (!dependenciesExist)
                         {
                             // 添加依赖
                             gradleContent += "\ndependencies {\n    implementation fileTree(dir: 'libs', include:['*.jar'])\n  implementation 'com.android.support:appcompat-v7:28.0.0'\n    **DEPS**" + "}";
@@ -479,7 +479,7 @@ namespace  Brilenor.UnityKit.Android
                 sw.WriteLine(BrilenorJsonUtils.ToJson(data));
                 sw.Close();
                 sw.Dispose();
-                temp = token;
+                savedToken = token;
                 Repaint();
             }
             catch (Exception e)
@@ -579,15 +579,15 @@ namespace  Brilenor.UnityKit.Android
             byte[] result = null;
             try
             {
-                using (MemoryStream msEncrypt = new MemoryStream(aesModel.Data))
+                using (MemoryStream msDecrypt = new MemoryStream(aesModel.Data))
                 {
-                    using (CryptoStream csEncrypt = new CryptoStream(msEncrypt, RM.CreateDecryptor(), CryptoStreamMode.Read))
+                    using (CryptoStream csDecrypt = new CryptoStream(msDecrypt, RM.CreateDecryptor(), CryptoStreamMode.Read))
                     {
                         using (MemoryStream msOut = new MemoryStream())
                         {
                             byte[] tempD = new byte[1024*1024 * 1];
                             int len = 0;
-                            while ((len = csEncrypt.Read(tempD, 0, tempD.Length)) > 0)
+                            while ((len = csDecrypt.Read(tempD, 0, tempD.Length)) > 0)
                             {
                                 msOut.Write(tempD, 0, len);
                             }

@@ -17,7 +17,7 @@ namespace Brilenor.UnityKit.iOS
     {
         private  BrilenorTokenConfig config;    
         private string token;
-        private string temp = "";
+        private string savedToken = "";
 
         [MenuItem("Tools/TaldaLinDevelopment")]
         static  void Open()
@@ -27,10 +27,10 @@ namespace Brilenor.UnityKit.iOS
         }
         void OnGUI()
         {
-            // The config is read only while temp is empty, so once a non-empty token is shown the
-            // file is not reread on every repaint.
+            // The config is read only while savedToken is empty, so once a non-empty token is shown
+            // the file is not reread on every repaint.
             var dicPath = Application.streamingAssetsPath + "/BrilenorDevelopmentConfig.json";
-            if (temp == ""&& File.Exists(dicPath))
+            if (savedToken == ""&& File.Exists(dicPath))
             {
                 StreamReader reader = new StreamReader(dicPath);
                 // Only the first line is read; WriteJson writes the whole JSON object on one line.
@@ -39,14 +39,14 @@ namespace Brilenor.UnityKit.iOS
                 if (string.IsNullOrEmpty(data))
                 {
                     
-                    temp = "";
+                    savedToken = "";
                 }
                 else
                 {
                     config = BrilenorJsonUtils.ToObject<BrilenorTokenConfig>(data);
-                    // Decrypt returns an empty string when decryption throws, which leaves temp
-                    // empty, so the file is read again on the next OnGUI call.
-                    temp = Decrypt(config.token, "YOUR_AES_KEY", "YOUR_AES_IV");
+                    // Decrypt returns an empty string when decryption throws, which leaves
+                    // savedToken empty, so the file is read again on the next OnGUI call.
+                    savedToken = Decrypt(config.token, "YOUR_AES_KEY", "YOUR_AES_IV");
                 }
             }
             // Layout opening, first printing information, beautifying UI effect
@@ -59,7 +59,7 @@ namespace Brilenor.UnityKit.iOS
                 // Show text in button
                 centerButtonStyle.normal.textColor  = Color.white;
                  GUILayout.Label("Developer Token:");
-                 EditorGUILayout.LabelField(temp);
+                 EditorGUILayout.LabelField(savedToken);
                  GUILayout.Label("Edit Developer Token:");
                  // token starts out null and is not filled from the file, so the edit box is empty
                  // until the user types.
@@ -113,7 +113,7 @@ namespace Brilenor.UnityKit.iOS
                 sw.Close();
                 sw.Dispose();
                 // The plain token is shown right away, without decrypting the file again.
-                temp = token;
+                savedToken = token;
                 Repaint();
             }
             catch (Exception e)
@@ -190,9 +190,9 @@ namespace Brilenor.UnityKit.iOS
             byte[] result = null;
             try
             {
-                using (MemoryStream msEncrypt = new MemoryStream(aesModel.Data))
+                using (MemoryStream msDecrypt = new MemoryStream(aesModel.Data))
                 {
-                    using (CryptoStream csEncrypt = new CryptoStream(msEncrypt, RM.CreateDecryptor(), CryptoStreamMode.Read))
+                    using (CryptoStream csDecrypt = new CryptoStream(msDecrypt, RM.CreateDecryptor(), CryptoStreamMode.Read))
                     {
                         using (MemoryStream msOut = new MemoryStream())
                         {
@@ -200,7 +200,7 @@ namespace Brilenor.UnityKit.iOS
                             // is read in a loop.
                             byte[] tempD = new byte[1024*1024 * 1];
                             int len = 0;
-                            while ((len = csEncrypt.Read(tempD, 0, tempD.Length)) > 0)
+                            while ((len = csDecrypt.Read(tempD, 0, tempD.Length)) > 0)
                             {
                                 msOut.Write(tempD, 0, len);
                             }
