@@ -154,10 +154,8 @@ namespace  Brilenor.UnityKit.Android
             }
 
 
-            string rootDirectory = Path.GetDirectoryName(applicationPath);
-
             // 设置搜索模式，找到包含Template.gradle文件
-            string[] gradleFiles = Directory.GetFiles(rootDirectory, "mainTemplate.gradle", SearchOption.AllDirectories);
+            string[] gradleFiles = Directory.GetFiles(unityRootDirectory, "mainTemplate.gradle", SearchOption.AllDirectories);
 
             if (gradleFiles.Length > 0)
             {
@@ -425,9 +423,8 @@ namespace  Brilenor.UnityKit.Android
                     // The old body runs from the first '{' to the next '{' or the block's end, so
                     // nested braces leave part of the block untouched.
                     string propertyKeyValues = "{" + propertyBlock.Split('{')[1];
-                    if (kvp.Value is Dictionary<string, string>)
+                    if (kvp.Value is Dictionary<string, string> values)
                     {
-                        Dictionary<string, string> values = (Dictionary<string, string>)kvp.Value;
                         string newPropertyKeyValue = "{\n";
                         foreach (var entry in values)
                         {
@@ -469,8 +466,7 @@ namespace  Brilenor.UnityKit.Android
                     }
                 }
 
-                var fs = File.Create(dicPath);
-                fs.Dispose();
+                File.Create(dicPath).Dispose();
                 StreamWriter sw = new StreamWriter(dicPath);
                 var data = new Dictionary<string, object>();
                 // A failed encryption returns an empty string, and that empty value is still

@@ -102,8 +102,7 @@ namespace Brilenor.UnityKit.iOS
                     }
                 }
 
-                var fs = File.Create(dicPath);
-                fs.Dispose();
+                File.Create(dicPath).Dispose();
                 StreamWriter sw = new StreamWriter(dicPath);
                 var data = new Dictionary<string, object>();
                 // Encrypt returns an empty string when encryption fails, and that empty value is
